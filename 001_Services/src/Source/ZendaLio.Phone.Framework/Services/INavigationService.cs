@@ -1,0 +1,9 @@
+using System;
+
+namespace ZendaLio.Framework.Services
+{
+    public interface INavigationService
+    {
+        void Navigate(Uri uri);
+    }
+}
