@@ -36,6 +36,8 @@ namespace ZendaLio.Tests
             yield return new object[] { new SepiaEffectComposite(), 164, 146, 114 };
             yield return new object[] { new BrightnessContrastEffectComposite(), 255, 188, 78 };
             yield return new object[] { new Posterize(), 224, 96, 32 };
+            yield return new object[] { new Saturation { saturation = { value = 200 } }, 255, 75, 0 };
+            yield return new object[] { new Lomo(), 229, 89, 19 };
         }
 
         [Theory]
@@ -72,6 +74,25 @@ namespace ZendaLio.Tests
         {
             Assert.Equal(new byte[] { 30, 60 }, Reds(new Blur().Apply(Gray(2, 0, 90))));
             Assert.Equal(new byte[] { 0, 0, 0, 0 }, Reds(new EdgeDetection().Apply(Gray(2, 10, 10, 10, 10))));
+        }
+
+        [Fact]
+        public void VignetteDarkensTowardsTheCorners()
+        {
+            Assert.Equal(new byte[] { 50, 75, 50, 75, 100, 75, 50, 75, 50 }, Reds(new Vignette().Apply(Gray(3, Enumerable.Repeat((byte)100, 9).ToArray()))));
+        }
+
+        [Fact]
+        public void NoiseMovesEachPixelWithinItsAmountTheSameWayEachTime()
+        {
+            var noise = new Noise();
+
+            ProcessingBitmap once = noise.Apply(Gray(10, Enumerable.Repeat((byte)100, 100).ToArray()));
+            ProcessingBitmap again = noise.Apply(Gray(10, Enumerable.Repeat((byte)100, 100).ToArray()));
+
+            Assert.All(once.Pixels, p => Assert.True(p.R >= 80 && p.R <= 120 && p.G == p.R && p.B == p.R));
+            Assert.Contains(once.Pixels, p => p.R != 100);
+            Assert.Equal(Reds(once), Reds(again));
         }
 
         [Fact]

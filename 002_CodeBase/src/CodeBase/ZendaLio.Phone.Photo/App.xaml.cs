@@ -27,6 +27,7 @@ namespace ZendaLio.Phone.Photo
         public static System.Windows.Rect CropArea { get; set; }
         public static bool NavigatingFromCrop { get; set; }
         public static bool NavigatingFromFacebook { get; set; }
+        public static string FacebookAccessToken { get; set; }
         private bool phoneApplicationInitialized = false;
 
         public App()
@@ -66,6 +67,7 @@ namespace ZendaLio.Phone.Photo
             {
                 if (store.FileExists("temp/photo.jpg"))
                 {
+                    WasDeactivated = true;
                     using (var isoStream = store.OpenFile("temp/photo.jpg", FileMode.Open))
                     {
 						BitmapImage bmp = new BitmapImage();

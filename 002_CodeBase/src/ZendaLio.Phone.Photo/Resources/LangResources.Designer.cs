@@ -16,7 +16,7 @@ namespace ZendaLio.Phone.Photo.Resources {
         private static global::System.Globalization.CultureInfo resourceCulture;
         
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal LangResources() {
+        public LangResources() {
         }
         
         /// <summary>
