@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ZendaLio.Framework.Data.Sqlite;
-using ZendaLio.Framework.Data;
 using ZendaLio.Phone.Photo365.DataModel;
 using ZendaLio.Phone.Photo365.DataModel.Repositories;
 using ZendaLio.Framework;

@@ -15,13 +15,7 @@ namespace ZendaLio.Framework.Data.Sqlite
                 ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ZendaLio");
             Directory.CreateDirectory(folder);
             _connectionString = new SqliteConnectionStringBuilder { DataSource = Path.Combine(folder, fileName) }.ToString();
-
-            using (SqliteConnection connection = Open())
-            using (SqliteCommand command = connection.CreateCommand())
-            {
-                command.CommandText = schema;
-                command.ExecuteNonQuery();
-            }
+            Execute(schema);
         }
 
         public SqliteConnection Open()
@@ -29,6 +23,19 @@ namespace ZendaLio.Framework.Data.Sqlite
             var connection = new SqliteConnection(_connectionString);
             connection.Open();
             return connection;
+        }
+
+        // Runs the statements with their parameters, named $0, $1 and so on.
+        public void Execute(string sql, params object[] parameters)
+        {
+            using (SqliteConnection connection = Open())
+            using (SqliteCommand command = connection.CreateCommand())
+            {
+                command.CommandText = sql;
+                for (int i = 0; i < parameters.Length; i++)
+                    command.Parameters.AddWithValue("$" + i, parameters[i] ?? DBNull.Value);
+                command.ExecuteNonQuery();
+            }
         }
     }
 }

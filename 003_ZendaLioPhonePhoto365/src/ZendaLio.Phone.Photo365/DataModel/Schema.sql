@@ -1,0 +1,6 @@
+CREATE TABLE IF NOT EXISTS PhotoEntry (
+    ID TEXT PRIMARY KEY,
+    Date TEXT NOT NULL,
+    PhotoID TEXT,
+    Note TEXT
+);

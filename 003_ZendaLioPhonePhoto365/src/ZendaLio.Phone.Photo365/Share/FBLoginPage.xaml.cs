@@ -1,0 +1,18 @@
+using ZendaLio.Framework.Controls;
+
+namespace ZendaLio.Phone.Photo365.Share
+{
+    public partial class FBLoginPage : FacebookLoginPage
+    {
+        public FBLoginPage()
+        {
+            InitializeComponent();
+        }
+
+        protected override void KeepAccessToken(string accessToken)
+        {
+            App.FacebookAccessToken = accessToken;
+            App.NavigatingFromFacebook = true;
+        }
+    }
+}
