@@ -8,16 +8,10 @@ namespace Facebook
 
     public class FacebookAsyncResult
     {
-        public FacebookAsyncResult(object result, object asyncState, Exception error)
+        public FacebookAsyncResult(Exception error)
         {
-            Result = result;
-            AsyncState = asyncState;
             Error = error;
         }
-
-        public object Result { get; private set; }
-
-        public object AsyncState { get; private set; }
 
         public Exception Error { get; private set; }
     }
@@ -52,7 +46,7 @@ namespace Facebook
                 Posted.Add(new KeyValuePair<string, IDictionary<string, object>>(path, parameters));
             }
             if (callback != null)
-                callback(new FacebookAsyncResult(null, userState, null));
+                callback(new FacebookAsyncResult(null));
         }
     }
 

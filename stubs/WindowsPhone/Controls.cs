@@ -1,5 +1,4 @@
 // Stand-in for the Windows Phone SDK: Silverlight's controls. Panels keep their children and Grid its definitions and attached cells; nothing is drawn.
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Controls.Primitives;
@@ -11,15 +10,6 @@ namespace System.Windows.Controls
 
     public class SelectionChangedEventArgs : RoutedEventArgs
     {
-        public SelectionChangedEventArgs(IList removedItems, IList addedItems)
-        {
-            RemovedItems = removedItems;
-            AddedItems = addedItems;
-        }
-
-        public IList RemovedItems { get; private set; }
-
-        public IList AddedItems { get; private set; }
     }
 
     public class UIElementCollection : Collection<UIElement>
@@ -28,10 +18,6 @@ namespace System.Windows.Controls
 
     public class Control : FrameworkElement
     {
-        public Brush Background { get; set; }
-
-        public Brush Foreground { get; set; }
-
         public double FontSize { get; set; }
     }
 
@@ -86,15 +72,10 @@ namespace System.Windows.Controls
         }
 
         public IList<object> Items { get; private set; }
-
-        public IEnumerable ItemsSource { get; set; }
     }
 
     public class Border : FrameworkElement
     {
-        public UIElement Child { get; set; }
-
-        public Brush Background { get; set; }
     }
 
     public class Panel : FrameworkElement
@@ -123,8 +104,6 @@ namespace System.Windows.Controls
 
     public class Grid : Panel
     {
-        public static readonly DependencyProperty RowProperty = DependencyProperty.RegisterAttached("Row", typeof(int), typeof(Grid), null);
-        public static readonly DependencyProperty ColumnProperty = DependencyProperty.RegisterAttached("Column", typeof(int), typeof(Grid), null);
         public static readonly DependencyProperty RowSpanProperty = DependencyProperty.RegisterAttached("RowSpan", typeof(int), typeof(Grid), new PropertyMetadata(1));
         public static readonly DependencyProperty ColumnSpanProperty = DependencyProperty.RegisterAttached("ColumnSpan", typeof(int), typeof(Grid), new PropertyMetadata(1));
 
@@ -137,26 +116,6 @@ namespace System.Windows.Controls
         public List<RowDefinition> RowDefinitions { get; private set; }
 
         public List<ColumnDefinition> ColumnDefinitions { get; private set; }
-
-        public static int GetRow(FrameworkElement element)
-        {
-            return (int)element.GetValue(RowProperty);
-        }
-
-        public static void SetRow(FrameworkElement element, int value)
-        {
-            element.SetValue(RowProperty, value);
-        }
-
-        public static int GetColumn(FrameworkElement element)
-        {
-            return (int)element.GetValue(ColumnProperty);
-        }
-
-        public static void SetColumn(FrameworkElement element, int value)
-        {
-            element.SetValue(ColumnProperty, value);
-        }
 
         public static int GetRowSpan(FrameworkElement element)
         {

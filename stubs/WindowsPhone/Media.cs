@@ -24,11 +24,6 @@ namespace System.Windows.Media
 
     public static class Colors
     {
-        public static Color Black
-        {
-            get { return Color.FromArgb(255, 0, 0, 0); }
-        }
-
         public static Color White
         {
             get { return Color.FromArgb(255, 255, 255, 255); }
@@ -55,7 +50,7 @@ namespace System.Windows.Media
 
     public class GeneralTransform : DependencyObject
     {
-        public virtual Point Transform(Point point)
+        public Point Transform(Point point)
         {
             return point;
         }
@@ -70,11 +65,6 @@ namespace System.Windows.Media
         public double X { get; set; }
 
         public double Y { get; set; }
-
-        public override Point Transform(Point point)
-        {
-            return new Point(point.X + X, point.Y + Y);
-        }
     }
 
     public class RotateTransform : Transform
@@ -240,10 +230,6 @@ namespace System.Windows.Media.Animation
         public void Begin()
         {
             OnCompleted();
-        }
-
-        public void Stop()
-        {
         }
 
         public static void SetTarget(Timeline timeline, DependencyObject target)

@@ -17,13 +17,10 @@ namespace System.Windows.Navigation
 
     public class NavigationEventArgs : EventArgs
     {
-        public NavigationEventArgs(object content, Uri uri)
+        public NavigationEventArgs(Uri uri)
         {
-            Content = content;
             Uri = uri;
         }
-
-        public object Content { get; private set; }
 
         public Uri Uri { get; private set; }
     }
@@ -62,16 +59,6 @@ namespace System.Windows.Navigation
             _frame = frame;
         }
 
-        public Uri CurrentSource
-        {
-            get { return _frame.Source; }
-        }
-
-        public bool CanGoBack
-        {
-            get { return _frame.CanGoBack; }
-        }
-
         public bool Navigate(Uri source)
         {
             return _frame.Navigate(source);
@@ -86,10 +73,6 @@ namespace System.Windows.Navigation
 
 namespace Microsoft.Phone.Controls
 {
-    public enum SupportedPageOrientation { Portrait, Landscape, PortraitOrLandscape }
-
-    public enum PageOrientation { None, Portrait, Landscape }
-
     public class PhoneApplicationFrame : ContentControl
     {
         private readonly Stack<Uri> _backStack = new Stack<Uri>();
@@ -100,18 +83,13 @@ namespace Microsoft.Phone.Controls
 
         public Uri Source { get; private set; }
 
-        public bool CanGoBack
-        {
-            get { return _backStack.Count > 0; }
-        }
-
         public bool Navigate(Uri source)
         {
             if (Source != null)
                 _backStack.Push(Source);
             Source = source;
             if (Navigated != null)
-                Navigated(this, new NavigationEventArgs(Content, source));
+                Navigated(this, new NavigationEventArgs(source));
             return true;
         }
 
@@ -119,7 +97,7 @@ namespace Microsoft.Phone.Controls
         {
             Source = _backStack.Pop();
             if (Navigated != null)
-                Navigated(this, new NavigationEventArgs(Content, Source));
+                Navigated(this, new NavigationEventArgs(Source));
         }
     }
 
@@ -130,10 +108,6 @@ namespace Microsoft.Phone.Controls
         public event EventHandler<CancelEventArgs> BackKeyPress;
 
         public IApplicationBar ApplicationBar { get; set; }
-
-        public SupportedPageOrientation SupportedOrientations { get; set; }
-
-        public PageOrientation Orientation { get; set; }
 
         private PhoneApplicationFrame Frame
         {
@@ -161,7 +135,6 @@ namespace Microsoft.Phone.Controls
 
     public class Pivot : Selector
     {
-        public string Title { get; set; }
     }
 
     public class WebBrowser : Control
@@ -170,13 +143,10 @@ namespace Microsoft.Phone.Controls
 
         public bool IsScriptEnabled { get; set; }
 
-        public Uri Source { get; private set; }
-
         public void Navigate(Uri uri)
         {
-            Source = uri;
             if (Navigated != null)
-                Navigated(this, new NavigationEventArgs(null, uri));
+                Navigated(this, new NavigationEventArgs(uri));
         }
     }
 
@@ -226,7 +196,6 @@ namespace Microsoft.Phone.Shell
 
     public class ActivatedEventArgs : EventArgs
     {
-        public bool IsApplicationInstancePreserved { get; set; }
     }
 
     public class DeactivatedEventArgs : EventArgs
@@ -239,14 +208,6 @@ namespace Microsoft.Phone.Shell
 
     public class PhoneApplicationService
     {
-        public PhoneApplicationService()
-        {
-            Current = this;
-            State = new Dictionary<string, object>();
-        }
-
-        public static PhoneApplicationService Current { get; private set; }
-
         public event EventHandler<LaunchingEventArgs> Launching;
 
         public event EventHandler<ActivatedEventArgs> Activated;
@@ -254,8 +215,6 @@ namespace Microsoft.Phone.Shell
         public event EventHandler<DeactivatedEventArgs> Deactivated;
 
         public event EventHandler<ClosingEventArgs> Closing;
-
-        public IDictionary<string, object> State { get; private set; }
     }
 
     public interface IApplicationBarMenuItem
@@ -291,10 +250,6 @@ namespace Microsoft.Devices
         public static readonly VibrateController Default = new VibrateController();
 
         public void Start(TimeSpan duration)
-        {
-        }
-
-        public void Stop()
         {
         }
     }

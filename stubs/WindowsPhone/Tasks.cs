@@ -14,8 +14,6 @@ namespace Microsoft.Phone.Tasks
     public class PhotoResult : TaskEventArgs
     {
         public Stream ChosenPhoto { get; set; }
-
-        public string OriginalFileName { get; set; }
     }
 
     public class PhotoChooserTask
@@ -71,11 +69,6 @@ namespace Microsoft.Xna.Framework.Media
         }
 
         internal string Path { get; private set; }
-
-        public string Name
-        {
-            get { return System.IO.Path.GetFileName(Path); }
-        }
 
         public Stream GetImage()
         {

@@ -97,11 +97,6 @@ namespace System.Windows
             get { return Deployment.UiDispatcher; }
         }
 
-        public bool CheckAccess()
-        {
-            return Dispatcher.CheckAccess();
-        }
-
         public object GetValue(DependencyProperty dp)
         {
             object value;
@@ -248,7 +243,7 @@ namespace System.Windows
 
         public GeneralTransform TransformToVisual(UIElement visual)
         {
-            return new TranslateTransform();
+            return new GeneralTransform();
         }
     }
 
@@ -258,7 +253,6 @@ namespace System.Windows
         {
             Width = double.NaN;
             Height = double.NaN;
-            Resources = new ResourceDictionary();
         }
 
         public event RoutedEventHandler Loaded;
@@ -284,10 +278,6 @@ namespace System.Windows
         public object DataContext { get; set; }
 
         public object Tag { get; set; }
-
-        public string Name { get; set; }
-
-        public ResourceDictionary Resources { get; set; }
 
         public object FindName(string name)
         {
@@ -328,7 +318,7 @@ namespace System.Windows
         public static StreamResourceInfo GetResourceStream(Uri uriResource)
         {
             string path = Path.Combine(AppContext.BaseDirectory, uriResource.OriginalString.TrimStart('/'));
-            return File.Exists(path) ? new StreamResourceInfo(File.OpenRead(path), null) : null;
+            return File.Exists(path) ? new StreamResourceInfo(File.OpenRead(path)) : null;
         }
     }
 
@@ -368,15 +358,12 @@ namespace System.Windows.Resources
 {
     public class StreamResourceInfo
     {
-        public StreamResourceInfo(Stream stream, string contentType)
+        public StreamResourceInfo(Stream stream)
         {
             Stream = stream;
-            ContentType = contentType;
         }
 
         public Stream Stream { get; private set; }
-
-        public string ContentType { get; private set; }
     }
 }
 
