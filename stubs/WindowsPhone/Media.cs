@@ -111,11 +111,9 @@ namespace System.Windows.Media.Imaging
             PixelWidth = image.Width;
             PixelHeight = image.Height;
             Buffer = new int[image.Width * image.Height];
+            byte[] d = image.Data;
             for (int i = 0; i < Buffer.Length; i++)
-            {
-                byte[] d = image.Data;
                 Buffer[i] = d[4 * i + 3] << 24 | d[4 * i] << 16 | d[4 * i + 1] << 8 | d[4 * i + 2];
-            }
         }
     }
 
