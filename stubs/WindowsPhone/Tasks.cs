@@ -76,7 +76,7 @@ namespace Microsoft.Xna.Framework.Media
         }
     }
 
-    public class MediaLibrary
+    public class MediaLibrary : IDisposable
     {
         private static string Folder
         {
@@ -102,6 +102,10 @@ namespace Microsoft.Xna.Framework.Media
         public Picture GetPictureFromToken(string token)
         {
             return new Picture(Path.Combine(Folder, Path.GetFileName(token)));
+        }
+
+        public void Dispose()
+        {
         }
     }
 }

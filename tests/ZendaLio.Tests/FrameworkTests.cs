@@ -48,6 +48,35 @@ namespace ZendaLio.Tests
 
             Assert.False(BusyPopup.IsBusyShown);
             WaitFor(() => root.Children.Count == 0);
+
+            BusyPopup.ShowBusy("Loading photos", root);
+            BusyPopup.ShowBusy("Loading photos", root);
+            BusyPopup.HideBusy();
+            WaitFor(() => root.Children.Count == 0);
+        }
+
+        private static string Message(Grid root)
+        {
+            return ((TextBlock)((Grid)root.Children.Single()).Children[1]).Text;
+        }
+
+        [Fact]
+        public void ShowingBusyAgainReplacesTheOverlayEvenRightAfterHiding()
+        {
+            Grid root = RootGrid();
+            var service = new RootPanelBusyService(root);
+
+            service.ShowBusy("One");
+            service.ShowBusy("Two");
+            Assert.Equal("Two", Message(root));
+
+            service.HideBusy();
+            service.ShowBusy("Three");
+            WaitFor(() => root.Children.Count == 1);
+            Thread.Sleep(100);
+            Assert.Equal("Three", Message(root));
+            service.HideBusy();
+            WaitFor(() => root.Children.Count == 0);
         }
 
         [Fact]

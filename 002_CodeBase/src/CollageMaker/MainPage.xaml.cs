@@ -74,15 +74,19 @@ namespace ZendaLio.Phone.Photo
             if (App.WasDeactivated)
             {
                 this.NavigationService.Navigate(new Uri("/Views/PhotoEditView.xaml", UriKind.Relative));
+                this.NavigationContext.QueryString.Clear();
+                return;
             }
             try
             {
                 var qs = this.NavigationContext.QueryString;
                 if (qs.ContainsKey("token"))
                 {
-                    var lib = new MediaLibrary();
-                    var picture = lib.GetPictureFromToken(qs["token"]);
-                    ZendaLio.Phone.Photo.App.PhotoStream = picture.GetImage();
+                    using (var lib = new MediaLibrary())
+                    {
+                        var picture = lib.GetPictureFromToken(qs["token"]);
+                        ZendaLio.Phone.Photo.App.PhotoStream = picture.GetImage();
+                    }
                     this.NavigationContext.QueryString.Clear();
                     this.NavigationService.Navigate(new Uri("/Views/PhotoEditView.xaml", UriKind.Relative));
                 }

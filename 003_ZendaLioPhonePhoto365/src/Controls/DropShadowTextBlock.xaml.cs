@@ -34,7 +34,7 @@ namespace ZendaLio.Phone.Photo365.Controls
         }
 
         public static readonly DependencyProperty TextForegroundProperty =
-            DependencyProperty.Register("Foreground", typeof(string), typeof(DropShadowTextBlock), new PropertyMetadata(TextForegroundPropertyChanged));
+            DependencyProperty.Register("TextForeground", typeof(string), typeof(DropShadowTextBlock), new PropertyMetadata(TextForegroundPropertyChanged));
 
         private static void TextPropertyChanged(DependencyObject sender,
       DependencyPropertyChangedEventArgs e)
@@ -42,7 +42,7 @@ namespace ZendaLio.Phone.Photo365.Controls
             var NewPhoto = sender as DropShadowTextBlock;
             if (NewPhoto.tb1 != null)
             {
-                NewPhoto.tb1.Text = e.NewValue.ToString();
+                NewPhoto.tb1.Text = Convert.ToString(e.NewValue);
             }
         }
 
@@ -60,9 +60,11 @@ namespace ZendaLio.Phone.Photo365.Controls
           DependencyPropertyChangedEventArgs e)
         {
             var NewPhoto = sender as DropShadowTextBlock;
-            if (NewPhoto.tb1 != null)
+            if (NewPhoto.tb1 != null && e.NewValue != null)
             {
                 var color = (string)e.NewValue;
+                if (color.Length == 7)
+                    color = "#FF" + color.Substring(1);
                 var backgroundColor = new Color();
 
                 byte alpha = (byte)(FromHex(color.Substring(1, 1)) * 16 + FromHex(color.Substring(2, 1)));

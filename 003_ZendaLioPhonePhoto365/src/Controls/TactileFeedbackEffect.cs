@@ -71,17 +71,21 @@ namespace ZendaLio.Phone.Photo365.UI
             if (!(target is FrameworkElement)) return;
             if ((bool) args.NewValue)
             {
-                (target as FrameworkElement).Loaded += (s, e) =>
+                RoutedEventHandler loaded = null;
+                loaded = (s, e) =>
                 {
                     var senderDo = s as DependencyObject;
+                    (senderDo as FrameworkElement).Loaded -= loaded;
                     TryAttachFeedback(senderDo);
                     if (senderDo is FrameworkElement)
                         (senderDo as FrameworkElement).LayoutUpdated += (s2, e2) =>
                         {
                             TryDetachFeedback(senderDo);
-                            TryAttachFeedback(senderDo);
+                            if (GetIsTactileFeedbackEnabled(senderDo))
+                                TryAttachFeedback(senderDo);
                         };
                 };
+                (target as FrameworkElement).Loaded += loaded;
             }
             else
             {

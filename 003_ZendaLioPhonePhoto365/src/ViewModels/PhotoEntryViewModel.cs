@@ -62,6 +62,8 @@ namespace ZendaLio.Phone.Photo365.ViewModels
 
         public void SavePhoto()
         {
+            if (_entry.PhotoID.HasValue)
+                BinaryDataSaver.Delete(_entry.PhotoID.Value);
             _entry.PhotoID = Guid.NewGuid();
             BinaryDataSaver.Save(_entry.PhotoID.Value, _imageSource);
             _repository.Add(_entry);

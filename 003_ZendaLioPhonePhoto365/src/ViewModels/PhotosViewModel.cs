@@ -128,7 +128,7 @@ namespace ZendaLio.Phone.Photo365.ViewModels
 
             double scale;
 
-            if (srcWidth >= srcHeight)
+            if (srcWidth * trgHeight >= srcHeight * trgWidth)
             {
                 scale = (double)trgWidth / (double)srcWidth;
 

@@ -268,6 +268,7 @@ namespace ZendaLio.Phone.Photo365.Views
 			if (LargePhotoGrid.Visibility == System.Windows.Visibility.Visible)
 			{
 				LargePhotoGrid.Visibility = System.Windows.Visibility.Collapsed;
+				_isPhotoEnlarged = false;
 				e.Cancel = true;
 			}
 		}

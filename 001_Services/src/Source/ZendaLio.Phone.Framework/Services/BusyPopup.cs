@@ -15,6 +15,8 @@ namespace ZendaLio.Framework.Services
 
         public static void ShowBusy(string message, Panel rootPanel)
         {
+            if (IsBusyShown)
+                _busyService.HideBusy();
             _busyService = new RootPanelBusyService(rootPanel);
             _busyService.ShowBusy(message);
         }

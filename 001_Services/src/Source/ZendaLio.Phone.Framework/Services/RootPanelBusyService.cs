@@ -55,6 +55,8 @@ namespace ZendaLio.Framework.Services
             {
                 if (rootVisual != null)
                 {
+                    if (currentBusyElement != null)
+                        rootVisual.Children.Remove(currentBusyElement);
                     rootVisual.Children.Add(busyElement);
                 }
             }
@@ -92,13 +94,14 @@ namespace ZendaLio.Framework.Services
                 if (rootVisual != null)
                 {
                     var root = rootVisual;
+                    var busyElement = currentBusyElement;
+                    currentBusyElement = null;
 
                     ThreadPool.QueueUserWorkItem(delegate(object obj)
                     {
                         root.Dispatcher.BeginInvoke(delegate()
                         {
-                            root.Children.Remove(currentBusyElement);
-                            currentBusyElement = null;
+                            root.Children.Remove(busyElement);
                         });
                     });
                 }
