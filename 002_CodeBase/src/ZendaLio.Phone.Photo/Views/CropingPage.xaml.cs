@@ -83,7 +83,6 @@ namespace CollageMaker
 
         private void gestures_DragStarted(object sender, DragStartedGestureEventArgs e)
         {
-            dot1.GetType();
             if (e.OriginalSource == this.dot1 || e.OriginalSource == this.dot2)
             {
                 this.draggedDot = (e.OriginalSource as UIElement).RenderTransform as TranslateTransform;

@@ -115,7 +115,7 @@ namespace ZendaLio.Phone.Photo.Views
 
         private void RemoveFilterButton_Click(object sender, RoutedEventArgs e)
         {
-            _viewModel.RemoveFilter((FilterBase)((Button)(sender as Button)).DataContext);
+            _viewModel.RemoveFilter((FilterBase)((Button)sender).DataContext);
         }
 
         private void SavePhoto(object sender, RoutedEventArgs e)

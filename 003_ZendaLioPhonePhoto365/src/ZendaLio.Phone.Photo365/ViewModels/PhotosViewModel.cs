@@ -96,9 +96,9 @@ namespace ZendaLio.Phone.Photo365.ViewModels
             {
                 for (int trgX = 0; trgX < trgWidth; trgX++)
                 {
-                    int srcX = (int)((float)(trgX) * srcXDelta);
+                    int srcX = (int)(trgX * srcXDelta);
 
-                    int srcY = (int)((float)(trgY) * srcYDelta);
+                    int srcY = (int)(trgY * srcYDelta);
 
                     result.Pixels[trgPixelIndex] = src.Pixels[(srcY * src.PixelWidth) + srcX];
 
@@ -130,20 +130,20 @@ namespace ZendaLio.Phone.Photo365.ViewModels
 
             if (srcWidth * trgHeight >= srcHeight * trgWidth)
             {
-                scale = (double)trgWidth / (double)srcWidth;
+                scale = (double)trgWidth / srcWidth;
 
                 srcWidth = trgWidth;
 
-                srcHeight = (int)(scale * (double)(srcHeight));
+                srcHeight = (int)(scale * srcHeight);
 
                 return ScaleImage(src, srcWidth, srcHeight);
             }
 
-            scale = (double)trgHeight / (double)srcHeight;
+            scale = (double)trgHeight / srcHeight;
 
             srcHeight = trgHeight;
 
-            srcWidth = (int)(scale * (double)(srcWidth));
+            srcWidth = (int)(scale * srcWidth);
 
             return ScaleImage(src, srcWidth, srcHeight);
         }

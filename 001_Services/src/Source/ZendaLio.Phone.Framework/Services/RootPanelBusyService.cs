@@ -117,9 +117,7 @@ namespace ZendaLio.Framework.Services
         private UIElement CreateBusyElement(string message = "Loading...")
         {
             Grid busyElement = new Grid();
-            busyElement.Background = new SolidColorBrush(Color.FromArgb((byte)200, (byte)0, (byte)0, (byte)0));
-            
-            Grid mainGrid = busyElement;
+            busyElement.Background = new SolidColorBrush(Color.FromArgb(200, 0, 0, 0));
 
             if (rootVisual is Grid)
             {
@@ -132,8 +130,8 @@ namespace ZendaLio.Framework.Services
                 if (gr.ColumnDefinitions != null)
                     columns = gr.ColumnDefinitions.Count + 1;
 
-                Grid.SetRowSpan(mainGrid, rows);
-                Grid.SetColumnSpan(mainGrid, columns);
+                Grid.SetRowSpan(busyElement, rows);
+                Grid.SetColumnSpan(busyElement, columns);
             }
 
 
@@ -144,9 +142,9 @@ namespace ZendaLio.Framework.Services
                 VerticalAlignment = System.Windows.VerticalAlignment.Center
             };
 
-            mainGrid.Children.Add(spinner);
+            busyElement.Children.Add(spinner);
 
-            mainGrid.Children.Add(new TextBlock()
+            busyElement.Children.Add(new TextBlock()
                 {
                     Text = message, 
                     Margin = new Thickness(0.0, 150.0, 0.0, 0.0),
@@ -156,7 +154,7 @@ namespace ZendaLio.Framework.Services
                     Foreground = new SolidColorBrush(Colors.White)
                 });
 
-            return mainGrid;
+            return busyElement;
         }
 
 
