@@ -39,45 +39,45 @@ namespace ZendaLio.Phone.Photo365.Controls
         private static void TextPropertyChanged(DependencyObject sender,
       DependencyPropertyChangedEventArgs e)
         {
-            var NewPhoto = sender as DropShadowTextBlock;
-            if (NewPhoto.tb1 != null)
+            var shadowTextBlock = sender as DropShadowTextBlock;
+            if (shadowTextBlock.tb1 != null)
             {
-                NewPhoto.tb1.Text = Convert.ToString(e.NewValue);
+                shadowTextBlock.tb1.Text = Convert.ToString(e.NewValue);
             }
         }
 
         private static void FontSizePropertyChanged(DependencyObject sender,
       DependencyPropertyChangedEventArgs e)
         {
-            var NewPhoto = sender as DropShadowTextBlock;
-            if (NewPhoto.tb1 != null)
+            var shadowTextBlock = sender as DropShadowTextBlock;
+            if (shadowTextBlock.tb1 != null)
             {
-                NewPhoto.tb1.FontSize = (double)e.NewValue;
+                shadowTextBlock.tb1.FontSize = (double)e.NewValue;
             }
         }
 
         private static void TextForegroundPropertyChanged(DependencyObject sender,
           DependencyPropertyChangedEventArgs e)
         {
-            var NewPhoto = sender as DropShadowTextBlock;
-            if (NewPhoto.tb1 != null && e.NewValue != null)
+            var shadowTextBlock = sender as DropShadowTextBlock;
+            if (shadowTextBlock.tb1 != null && e.NewValue != null)
             {
                 var color = (string)e.NewValue;
                 if (color.Length == 7)
                     color = "#FF" + color.Substring(1);
-                var backgroundColor = new Color();
+                var foregroundColor = new Color();
 
                 byte alpha = (byte)(FromHex(color.Substring(1, 1)) * 16 + FromHex(color.Substring(2, 1)));
                 byte red = (byte)(FromHex(color.Substring(3, 1)) * 16 + FromHex(color.Substring(4, 1)));
                 byte green = (byte)(FromHex(color.Substring(5, 1)) * 16 + FromHex(color.Substring(6, 1)));
                 byte blue = (byte)(FromHex(color.Substring(7, 1)) * 16 + FromHex(color.Substring(8, 1)));
 
-                backgroundColor.A = alpha;
-                backgroundColor.R = red;
-                backgroundColor.G = green;
-                backgroundColor.B = blue;
+                foregroundColor.A = alpha;
+                foregroundColor.R = red;
+                foregroundColor.G = green;
+                foregroundColor.B = blue;
 
-                NewPhoto.tb1.Foreground = new SolidColorBrush(backgroundColor);
+                shadowTextBlock.tb1.Foreground = new SolidColorBrush(foregroundColor);
             }
         }
 

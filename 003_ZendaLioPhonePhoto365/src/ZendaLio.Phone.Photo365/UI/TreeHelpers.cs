@@ -8,10 +8,10 @@ namespace ZendaLio.Phone.Photo365.UI
     {
         public static IEnumerable<FrameworkElement> GetSelfAndChildren(this FrameworkElement node)
         {
-            var num = VisualTreeHelper.GetChildrenCount(node);
+            var childrenCount = VisualTreeHelper.GetChildrenCount(node);
             var children = new List<FrameworkElement>();
             children.Add(node);
-            for (var index = 0; index < num; ++index)
+            for (var index = 0; index < childrenCount; ++index)
             {
                 var child = VisualTreeHelper.GetChild(node, index) as FrameworkElement;
                 if (child != null)
